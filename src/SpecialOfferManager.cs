@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds the offers and lays their UI objects out side by side.
+/// </summary>
+public class SpecialOfferManager : MonoBehaviour {
+
+    public enum OfferType { ComboOffer,Popup }
+    public GameObject ComboOfferPrefab;
+    public GameObject PopUpOfferPrefab;
+    public GameObject ProductPrefab;
+    public Transform OfferContainer;
+    public OfferType myOfferType;
+
+    public List<OfferContent> CollectedOffers = new List<OfferContent>();
+    public List<OfferContent> CurrentOffers = new List<OfferContent>();
+
+    public void SetOfferTransforms()
+    {
+        for (int i = 0; i < CollectedOffers.Count; i++)
+        {
+            // Offers are spaced 400 units apart starting at x = 200, for example 200, 600, 1000.
+            CollectedOffers[i].myGOref.GetComponent<RectTransform>().anchoredPosition = new Vector2(400*i + 200, 0);
+            CollectedOffers[i].myGOref.GetComponent<RectTransform>().localScale = new Vector2(1, 1);
+        }
+    }
+}
