@@ -49,6 +49,10 @@ public class EnvironmentManager : MonoBehaviour {
 
 	void LoadAmbientSettings (AmbientSettings curSettings)
 	{
+		RenderSettings.ambientSkyColor = curSettings.skyColor;
+		RenderSettings.ambientEquatorColor = curSettings.equatorColor;
+		RenderSettings.ambientGroundColor = curSettings.groundColor;
+		RenderSettings.ambientIntensity = curSettings.ambientIntensity;
 	}
 
 	/// <summary>

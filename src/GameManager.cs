@@ -52,6 +52,8 @@ public LayerMask m_test;
 
 	public void NextCampaign ()
 	{
+		StopGame();
+		StartGame();
 	}
 
 	public void ResetGame ()

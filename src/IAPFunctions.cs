@@ -55,10 +55,10 @@ public class IAPFunctions : MonoBehaviour {
         if (IAPuses[0] > 0 && IAPusesPerGame[0] > 0) {
             IAPuses[0] -= 1;
             IAPusesPerGame[0] -= 1;
-            // Kills every tracked prisoner. Iterates by index because KillNPC may change the
-            // tracker while the loop runs.
-            for (int i = 0; i < waveSettings.gangmemberTracker.Count; i++) {
-                waveSettings.gangmemberTracker[i].KillNPC(waveSettings.gangmemberTracker[i].transform.position, false);
+            // Kills every tracked prisoner. Iterates a copy because KillNPC removes each one from
+            // the tracker.
+            foreach (DailyGangmember prisoner in new List<DailyGangmember>(waveSettings.gangmemberTracker)) {
+                prisoner.KillNPC(prisoner.transform.position, false);
             }
             updateUsesLeft();
         } else {
@@ -130,6 +130,9 @@ public class IAPFunctions : MonoBehaviour {
     /// </summary>
     public void HoldBreath() {
         weaponFunctions.holdBreath = !weaponFunctions.holdBreath;
+        if (TutorialManager.instance != null) {
+            TutorialManager.instance.HoldBreath();
+        }
     }
 
     public void updateUsesLeft() {

@@ -122,6 +122,7 @@ public class LevelManager : MonoBehaviour {
 
     public void CompleteCampaign()
     {
+        SetCumulativeStats();
         Analytics.gua.sendEventHit("Complete Campaign", "Room " + Account.instance.CampaignLevel.ToString());
 
         Account.instance.AskForRatingCounter ++;
@@ -136,12 +137,13 @@ public class LevelManager : MonoBehaviour {
 
         SaveLevel(Campaign[Account.instance.CampaignLevel]);
 
-        // Unlocks the next level if there is one. Completing the last level marks the game
-        // completed and saves that flag instead.
+        // Unlocks and moves on to the next level if there is one. Completing the last level marks
+        // the game completed and saves that flag instead, and the index stays on the last level.
         if (Account.instance.CampaignLevel + 1 < Campaign.Count)
         {
             Campaign[Account.instance.CampaignLevel + 1].Unlocked = true;
             SaveLevel(Campaign[Account.instance.CampaignLevel + 1]);
+            Account.instance.CampaignLevel += 1;
         }
         else
         {
@@ -149,9 +151,6 @@ public class LevelManager : MonoBehaviour {
             PlayerPrefs.SetInt("GameCompleted", Convert.ToInt32(GameCompleted));
             MenuManager.instance.ShowEndScreen = true;
         }
-
-        // The index is advanced even after the last level, so it then equals Campaign.Count.
-        Account.instance.CampaignLevel += 1;
 
         Account.instance.SoftCurrency += campaignStats.Reward;
         Account.instance.Experience += campaignStats.XP;

@@ -419,3 +419,128 @@ public class WeaponItem: MonoBehaviour
 
 	public MeshRenderer weaponMeshrender;
 }
+
+/// <summary>
+/// Opens the menus (main, level selection, customize), the rate prompt, the game-completed and
+/// level-up screens, and keeps the top bar's currencies up to date.
+/// </summary>
+public class MenuManager : MonoBehaviour
+{
+	public static MenuManager instance;
+
+	public GameObject MainMenu;
+	public GameObject LevelSelectionMenu;
+	public GameObject CustomizeScreen;
+	public GameObject SettingsMenu;
+	public GameObject TopBar;
+	public Text SoftCurrencyText;
+	public Text HardCurrencyText;
+	public GameObject RateScreen;
+	public GameObject GameCompletedScreen;
+	public LevelUpScreen LevelUpScreen;
+	public MenuBar menuBar;
+	public CustomizeMenu customizeMenu;
+	public PlayerCustomization PlayerCustomization;
+
+	// The experience needed to leave each level: the first entry is level 1's.
+	public List<int> ExperienceTargets = new List<int>();
+
+	public bool AskToRate;
+	public bool ShowEndScreen;
+	public bool lastScreenIsLevelSelect;
+
+	public void Init ()
+	{
+		instance = this;
+	}
+
+	/// <summary>
+	/// Opens the main menu at start and on return from a level; experience won in the level brings
+	/// the level-up here.
+	/// </summary>
+	public void ShowMenu ()
+	{
+		UIManager.instance.InterfaceScreen.SetActive(false);
+		UIManager.instance.EndScreen.gameObject.SetActive(false);
+		TopBar.SetActive(true);
+		menuBar.ShowMenuBar();
+		ShowMainMenu();
+		EnvironmentManager.instance.LoadMenu();
+		SoundManager.instance.PlayMenu();
+		UpdateTopbar();
+
+		if (AskToRate)
+		{
+			RateScreen.SetActive(true);
+			AskToRate = false;
+		}
+		if (ShowEndScreen)
+		{
+			GameCompletedScreen.SetActive(true);
+			ShowEndScreen = false;
+		}
+
+		Account.instance.CheckExperience(ExperienceTargets[Mathf.Clamp(Account.instance.PlayerLevel - 1, 0, ExperienceTargets.Count - 1)]);
+	}
+
+	public void ShowMainMenu ()
+	{
+		OpenMenu(MainMenu);
+		lastScreenIsLevelSelect = false;
+	}
+
+	public void ShowLevelSelectionMenu ()
+	{
+		OpenMenu(LevelSelectionMenu);
+		lastScreenIsLevelSelect = true;
+	}
+
+	public void ShowCustomizeMenu ()
+	{
+		customizeMenu.Init();
+		OpenMenu(CustomizeScreen);
+	}
+
+	// Closes the other menu screens and fades the given one in, with the stage in its main state.
+	void OpenMenu (GameObject menu)
+	{
+		foreach (GameObject screen in new GameObject[] { MainMenu, LevelSelectionMenu, CustomizeScreen, WeaponDealer.instance.WeaponDealerScreen })
+		{
+			if (screen != menu)
+				screen.SetActive(false);
+		}
+		FadeManager.instance.DoFade(null, menu.GetComponent<CanvasGroup>());
+		MenuStage.instance.SwitchState(MenuStage.MenuState.Main);
+	}
+
+	public void UpdateTopbar ()
+	{
+		SoftCurrencyText.text = ConvertToSortedString(Account.instance.SoftCurrency);
+		HardCurrencyText.text = ConvertToSortedString(Account.instance.HardCurrency);
+	}
+
+	/// <summary>
+	/// Groups the digits by thousands: 1250000 gives "1,250,000".
+	/// </summary>
+	public string ConvertToSortedString (int amount)
+	{
+		return amount.ToString("#,0", System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	public void ShowLevelUp (int level, int hardPrize)
+	{
+		LevelUpScreen.gameObject.SetActive(true);
+		LevelUpScreen.LevelText.text = level.ToString();
+		LevelUpScreen.IAPLeft.text = hardPrize.ToString();
+	}
+
+	/// <summary>
+	/// Saves the customization and equips the player and the stage character with it.
+	/// </summary>
+	public void CustomizeCharacter ()
+	{
+		PlayerCustomization.Save();
+		GameManager.instance.player.SetWeapon();
+		MenuStage.instance.UpdateGun(PlayerCustomization.EquippedWeapon);
+	}
+}

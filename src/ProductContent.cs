@@ -54,20 +54,29 @@ public class ProductContent  {
     public void UnlockWeapon()
     {
         Debug.Log("weapon Unlocked");
+        myWeapon.Unlocked = true;
+        Account.instance.SetWeaponInventory();
+        Database.instance.Save();
     }
 
     public void UnlockMuzzle()
     {
         Debug.Log("unlock muzzle");
+        myWeapon.allmyMuzzles[MuzzleIndex].Unlocked = true;
+        Database.instance.Save();
     }
 
     public void UnlockScope()
     {
         Debug.Log("unlock scope");
+        myWeapon.allmyScopes[ScopeIndex].Unlocked = true;
+        Database.instance.Save();
     }
 
     public void AddIAPS()
     {
         Debug.Log("add IAPS");
+        WaveManager.instance.iapfunctions.IAPuses[IAPIndex] += IAPAmount;
+        Database.instance.SaveAmmo();
     }
 }

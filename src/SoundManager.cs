@@ -84,19 +84,27 @@ public class SoundManager : MonoBehaviour {
 
 	public void StopAllMusic ()
 	{
+		MenuMusic.Stop();
+		ActionMusic.Stop();
+		SneakMusic.Stop();
 	}
 
 	public void PlayMenu ()
 	{
-
+		StopAllMusic();
+		MenuMusic.Play();
 	}
 
 	public void PlayAction ()
 	{
+		StopAllMusic();
+		ActionMusic.Play();
 	}
 
 	public void PlaySneak ()
 	{
+		StopAllMusic();
+		SneakMusic.Play();
 	}
 
 	/// <summary>

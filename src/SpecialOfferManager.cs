@@ -16,6 +16,26 @@ public class SpecialOfferManager : MonoBehaviour {
     public List<OfferContent> CollectedOffers = new List<OfferContent>();
     public List<OfferContent> CurrentOffers = new List<OfferContent>();
 
+    /// <summary>
+    /// Builds each offer's UI object from the prefab of myOfferType, and a product object under it
+    /// for each of its products.
+    /// </summary>
+    void Start()
+    {
+        GameObject offerPrefab = myOfferType == OfferType.ComboOffer ? ComboOfferPrefab : PopUpOfferPrefab;
+        foreach (OfferContent offer in CollectedOffers)
+        {
+            offer.SetRef(Instantiate(offerPrefab, OfferContainer) as GameObject);
+            foreach (ProductContent product in offer.CollectedProducts)
+            {
+                product.SetRef(Instantiate(ProductPrefab, offer.ProductContainer) as GameObject);
+                product.SetData();
+            }
+            offer.SetData();
+        }
+        SetOfferTransforms();
+    }
+
     public void SetOfferTransforms()
     {
         for (int i = 0; i < CollectedOffers.Count; i++)

@@ -157,6 +157,11 @@ public class UIManager : MonoBehaviour {
 		ZoomedUI.SetActive(toggle);
 
 		ScopesUI.SetActive(toggle);
+
+		if(toggle && TutorialManager.instance != null)
+		{
+			TutorialManager.instance.ZoomWeapon();
+		}
 	}
 
 	public void PlayerArmorBar (float currentArmor, float maxArmor)

@@ -1,0 +1,43 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using Xunit;
+
+// Engine state is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the example scene afresh on an empty profile, as a first start would, and
+/// fails if any message, coroutine or invoke threw on the way.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+	protected SceneTest ()
+	{
+		PlayerLoop.Reset();
+		PlayerPrefs.FilePath = null;
+		PlayerPrefs.DeleteAll();
+		Unibiller.Reset();
+		Advertisement.Reset();
+		Scene.Build();
+		PlayerLoop.Frame();
+	}
+
+	public void Dispose ()
+	{
+		Assert.Empty(PlayerLoop.Errors);
+	}
+
+	protected static void Wait (float seconds)
+	{
+		PlayerLoop.Run(seconds);
+	}
+
+	protected static T Find<T> (string objectName = null) where T : Component
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(T), true).Cast<T>().First(c => objectName == null || c.gameObject.name == objectName);
+	}
+
+	protected static Account Account => Account.instance;
+}
