@@ -34,6 +34,8 @@ public class BuyIAP : MonoBehaviour
 	/// </summary>
 	public void setData(IAPData _myData = null)
 	{
+		if (_myData != null)
+			currIndex = _myData.IAPIndex;
 		inPossession.text = "You already own " + iapFunctions.IAPuses[currIndex].ToString() + " of these.";
 
 		if (_myData == null)

@@ -155,8 +155,8 @@ public class VideoAdHandler : MonoBehaviour
 }
 
 /// <summary>
-/// Weapon browsing and equipping screen; curIndex indexes into the current category's list and is
-/// also compared with global weapon indices.
+/// Weapon browsing and equipping screen; curIndex indexes into the current category's list, and the
+/// first category holds every weapon in global order.
 /// </summary>
 public class WeaponDealer : MonoBehaviour
 {
@@ -227,9 +227,10 @@ public class WeaponDealer : MonoBehaviour
 
 	public void CloseWeaponDealer()
 	{
-		// The equipped index is used as an index into the current category, so this goes out of
-		// range if that category holds fewer weapons.
-		curWeapon = curCategory.WeaponsInCategory [GameManager.instance.player.myCustomization.EquippedWeapon];
+		// Back to the first category, where the equipped index is the weapon's place.
+		curCategory = weaponCategories [0];
+		curIndex = GameManager.instance.player.myCustomization.EquippedWeapon;
+		curWeapon = curCategory.WeaponsInCategory [curIndex];
 		curWep = curWeapon.MenuModel;
 		weaponStats.SetWeapon (curWeapon);
 		TweenToTable ();
@@ -304,6 +305,7 @@ public class WeaponDealer : MonoBehaviour
 	{
 		curCategory=weaponCategories[index];
 		int weaponIndex = 0;
+		curIndex = weaponIndex;
 		SelectWeapon (weaponIndex);//selects a weapon from the category
 	}
 
@@ -316,7 +318,7 @@ public class WeaponDealer : MonoBehaviour
 		curCategory.WeaponsInCategory [curIndex].MenuModel.GetComponent<WeaponItem>().WeaponModel.gameObject.SetActive (false);
 		GameManager.instance.player.myCustomization.SetWeapon (curWeapon.myIndex);
 		GameManager.instance.player.SetWeapon ();
-		SelectWeapon (curWeapon.myIndex);//updates who is selected and shows stars 
+		SelectWeapon (curIndex);//updates who is selected and shows stars 
 		MenuStage.instance.UpdateGun (MenuManager.instance.PlayerCustomization.EquippedWeapon);
 		Account.instance.Save ();
 	}
