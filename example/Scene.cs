@@ -327,9 +327,10 @@ public static class Scene
 		WaveSettings endless = NewWaveSettings("EndlessWaves", waves, network, fork);
 		endless.spawnStyle = WaveSettings.WavesStyle.Infinit;
 		endless.compareMaxEscapes = 3;
-		for (int wave = 0; wave < 3; wave++)
+		// Six waves, so that a head start (to wave 5) still leaves one to play.
+		for (int wave = 0; wave < 6; wave++)
 		{
-			endless.unlimitedWaves.Add(new OneWave { amountOfUnits = 3 + wave, amountOfSpeed = DailyVersion.unitSpeed.normal, amountOfBurst = 3, amountOfDollahValue = 10 * (wave + 1), timeTillNextWave = 2, timeTillNextBurst = 1 });
+			endless.unlimitedWaves.Add(new OneWave { amountOfUnits = 2 + wave / 2, amountOfSpeed = DailyVersion.unitSpeed.normal, amountOfBurst = 3, amountOfDollahValue = 10 * (wave + 1), timeTillNextWave = 2, timeTillNextBurst = 1 });
 		}
 		return iap;
 	}
