@@ -24,6 +24,8 @@ public class Lightning : MonoBehaviour {
 	void OnEnable()
     {
         doLightning = true;
+        // A flash cut off by disabling never ended, so the next one may start.
+        LightningStarted = false;
         startTime = Time.time;
         // The difference is taken once on enable, so later changes to the start or end intensity
         // have no effect until the object is re-enabled.
