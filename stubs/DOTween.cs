@@ -4,24 +4,20 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace DG { internal static class DGNamespace { } }
-
 namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 	public delegate T DOGetter<T>();
 	public delegate void DOSetter<T>(T x);
-	public enum LoopType { Restart, Yoyo, Incremental }
-	public enum LogBehaviour { Default, Verbose, ErrorsOnly }
-	// Only Linear is computed; every other ease plays as linear.
-	public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, OutBack, OutBounce }
+	public enum LoopType { Restart, Yoyo }
+	public enum LogBehaviour { ErrorsOnly }
 
 	public abstract class Tween
 	{
-		internal float duration, delay, delayDone, position, seqStart;
-		internal int loops = 1, doneLoops;
+		internal float duration, position, seqStart;
+		internal int loops = 1;
 		internal LoopType loopType;
-		internal bool isRelative, independent, active = true, started, complete;
+		internal bool isRelative, active = true, started, complete;
 		internal AnimationCurve curve;
 		internal TweenCallback onComplete;
 		internal object target;
@@ -29,10 +25,9 @@ namespace DG.Tweening
 
 		internal abstract void Startup();
 		internal abstract void Apply(float e);
-		internal virtual void Increment() { }
 		internal float FullDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
 
-		// Sets the values for pos (time since the start, delay excluded); true once pos is past the last loop.
+		// Sets the values for pos (time since the start); true once pos is past the last loop.
 		internal bool Render(float pos)
 		{
 			if (!started) { started = true; Startup(); }
@@ -41,7 +36,6 @@ namespace DG.Tweening
 			int k; float t;
 			if (end) { k = Math.Max(loops, 1) - 1; t = 1; }
 			else { k = (int)Math.Floor(pos / duration); t = pos / duration - k; }
-			while (doneLoops < k) { doneLoops++; if (loopType == LoopType.Incremental) Increment(); }
 			if (loopType == LoopType.Yoyo && (k & 1) == 1) t = 1 - t;
 			Apply(EaseAt(t));
 			return end;
@@ -50,7 +44,6 @@ namespace DG.Tweening
 
 		internal void Update(float dt)
 		{
-			if (delayDone < delay) { delayDone += dt; if (delayDone < delay) return; dt = delayDone - delay; delayDone = delay; }
 			position += dt;
 			if (DOTween.Step(this, () => Render(position))) Finish();
 		}
@@ -75,7 +68,6 @@ namespace DG.Tweening
 		internal Func<T, T, float, T> lerp; internal Func<T, T, T> add;
 		internal override void Startup() { from = getter(); to = isRelative ? add(from, endValue) : endValue; }
 		internal override void Apply(float e) { setter(lerp(from, to, e)); }
-		internal override void Increment() { T next = lerp(from, to, 2); from = to; to = next; }
 	}
 
 	public sealed class Sequence : Tween
@@ -86,7 +78,7 @@ namespace DG.Tweening
 		{
 			if (t == null || t == this) return;
 			DOTween.tweens.Remove(t);
-			t.parent = this; t.seqStart = at + t.delay;
+			t.parent = this; t.seqStart = at;
 			if (t.loops < 0) t.loops = 1;
 			children.Add(t);
 			duration = Math.Max(duration, t.seqStart + t.FullDuration);
@@ -110,13 +102,12 @@ namespace DG.Tweening
 	{
 		internal static readonly List<Tween> tweens = new List<Tween>();
 		internal static bool useSafeMode = true;
-		internal static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
 		static readonly Func<float, float, float, float> LerpF = (a, b, t) => a + (b - a) * t;
 		static readonly Func<Vector3, Vector3, float, Vector3> LerpV = (a, b, t) => a + (b - a) * t;
 		static readonly Func<Color, Color, float, Color> LerpC = (a, b, t) => a + (b - a) * t;
 
 		public static void Init(bool recycleAllByDefault = false, bool useSafeMode = true, LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly)
-		{ DOTween.useSafeMode = useSafeMode; DOTween.logBehaviour = logBehaviour; }
+		{ DOTween.useSafeMode = useSafeMode; }
 
 		static Tweener Make<T>(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
 		{
@@ -133,7 +124,7 @@ namespace DG.Tweening
 		public static void ManualUpdate(float deltaTime, float unscaledDeltaTime)
 		{
 			foreach (var t in tweens.ToArray())
-				if (t.active && t.parent == null) t.Update(t.independent ? unscaledDeltaTime : deltaTime);
+				if (t.active && t.parent == null) t.Update(deltaTime);
 			tweens.RemoveAll(t => !t.active || t.parent != null);
 		}
 
@@ -143,13 +134,6 @@ namespace DG.Tweening
 			int n = 0;
 			foreach (var t in all) if (t.active) { n++; t.Kill(complete); }
 			tweens.Clear();
-			return n;
-		}
-
-		public static int TotalPlayingTweens()
-		{
-			int n = 0;
-			foreach (var t in tweens) if (t.active && t.parent == null) n++;
 			return n;
 		}
 
@@ -180,19 +164,12 @@ namespace DG.Tweening
 			=> DOTween.To(() => t.position.x, x => { var p = t.position; p.x = Snap(x, snapping); t.position = p; }, endValue, duration).SetTarget(t);
 		public static Tweener DOMoveY(this Transform t, float endValue, float duration, bool snapping = false)
 			=> DOTween.To(() => t.position.y, x => { var p = t.position; p.y = Snap(x, snapping); t.position = p; }, endValue, duration).SetTarget(t);
-		public static Tweener DOMoveZ(this Transform t, float endValue, float duration, bool snapping = false)
-			=> DOTween.To(() => t.position.z, x => { var p = t.position; p.z = Snap(x, snapping); t.position = p; }, endValue, duration).SetTarget(t);
-		public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
-			=> DOTween.To(() => t.localPosition, x => t.localPosition = Snap(x, snapping), endValue, duration).SetTarget(t);
 		public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false)
 			=> DOTween.To(() => t.localPosition.y, x => { var p = t.localPosition; p.y = Snap(x, snapping); t.localPosition = p; }, endValue, duration).SetTarget(t);
 		public static Tweener DORotate(this Transform t, Vector3 endValue, float duration)
 			=> DOTween.To(() => t.eulerAngles, x => t.eulerAngles = x, endValue, duration).SetTarget(t);
-		public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration)
-			=> DOTween.To(() => t.localEulerAngles, x => t.localEulerAngles = x, endValue, duration).SetTarget(t);
 		public static Tweener DOScale(this Transform t, Vector3 endValue, float duration)
 			=> DOTween.To(() => t.localScale, x => t.localScale = x, endValue, duration).SetTarget(t);
-		public static Tweener DOScale(this Transform t, float endValue, float duration) => t.DOScale(new Vector3(endValue, endValue, endValue), duration);
 		public static Tweener DOScaleY(this Transform t, float endValue, float duration)
 			=> DOTween.To(() => t.localScale.y, x => { var s = t.localScale; s.y = x; t.localScale = s; }, endValue, duration).SetTarget(t);
 		public static Tweener DOIntensity(this Light l, float endValue, float duration)
@@ -203,29 +180,20 @@ namespace DG.Tweening
 	{
 		public static Tweener DOColor(this Graphic g, Color endValue, float duration)
 			=> DOTween.To(() => g.color, x => g.color = x, endValue, duration).SetTarget(g);
-		public static Tweener DOFade(this Graphic g, float endValue, float duration)
-			=> DOTween.To(() => g.color.a, x => { var c = g.color; c.a = x; g.color = c; }, endValue, duration).SetTarget(g);
-		public static Tweener DOFade(this CanvasGroup g, float endValue, float duration)
-			=> DOTween.To(() => g.alpha, x => g.alpha = x, endValue, duration).SetTarget(g);
 	}
 
 	public static class TweenSettingsExtensions
 	{
 		public static T SetRelative<T>(this T t) where T : Tween { if (t != null) t.isRelative = true; return t; }
-		public static T SetRelative<T>(this T t, bool isRelative) where T : Tween { if (t != null) t.isRelative = isRelative; return t; }
 		public static T SetLoops<T>(this T t, int loops) where T : Tween { if (t != null) t.loops = loops < 0 ? -1 : Math.Max(loops, 1); return t; }
 		public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { if (t != null) t.loopType = loopType; return t.SetLoops(loops); }
 		public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween { if (t != null) t.curve = animCurve; return t; }
-		public static T SetEase<T>(this T t, Ease ease) where T : Tween { if (t != null) t.curve = null; return t; }
-		public static T SetDelay<T>(this T t, float delay) where T : Tween { if (t != null) t.delay = delay; return t; }
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onComplete = action; return t; }
-		public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { if (t != null) t.independent = isIndependentUpdate; return t; }
 		public static T SetTarget<T>(this T t, object target) where T : Tween { if (t != null) t.target = target; return t; }
 
 		public static Sequence Append(this Sequence s, Tween t) { s.lastStart = s.duration; s.Add(t, s.lastStart); return s; }
 		public static Sequence Join(this Sequence s, Tween t) { s.Add(t, s.lastStart); return s; }
 		public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Add(t, atPosition); return s; }
-		public static Sequence AppendInterval(this Sequence s, float interval) { s.duration += interval; return s; }
 	}
 
 	public static class TweenExtensions
@@ -240,12 +208,7 @@ namespace DG.Tweening
 			}
 			t.Stop();
 		}
-		public static void Complete(this Tween t) { if (t != null && t.loops >= 0) t.Kill(true); }
 		public static float Duration(this Tween t, bool includeLoops = true)
 			=> t == null ? 0 : !includeLoops ? t.duration : t.loops < 0 ? float.PositiveInfinity : t.duration * t.loops;
-		public static float Elapsed(this Tween t, bool includeLoops = true)
-			=> t == null ? 0 : includeLoops || t.duration <= 0 ? t.position : t.position % t.duration;
-		public static bool IsActive(this Tween t) => t != null && t.active;
-		public static bool IsPlaying(this Tween t) => t != null && t.active;
 	}
 }

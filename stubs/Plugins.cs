@@ -29,16 +29,13 @@ namespace UnityEngine.Advertisements
 	public class ShowOptions
 	{
 		public Action<ShowResult> resultCallback { get; set; }
-		public string gamerSid { get; set; }
 	}
 
 	public static class Advertisement
 	{
 		public static bool isInitialized { get; private set; }
-		public static bool IsReady(string placementId = null) => isInitialized;
 		public static void Initialize(string gameId, bool testMode = false)
 		{ isInitialized = true; Debug.Log("Advertisement initialized: " + gameId); }
-		public static void Show() => Show(null, null);
 		// Answers Finished once initialized, Failed before Initialize.
 		public static void Show(string placementId, ShowOptions showOptions)
 		{

@@ -9,21 +9,6 @@ using System.Runtime.CompilerServices;
 namespace UnityEngine
 {
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public Type m_Type0, m_Type1, m_Type2;
-		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t2) { m_Type0 = t; m_Type1 = t2; }
-		public RequireComponent(Type t, Type t2, Type t3) { m_Type0 = t; m_Type1 = t2; m_Type2 = t3; }
-	}
 
 	public class Object
 	{
@@ -34,7 +19,6 @@ namespace UnityEngine
 		public string name { get => GetName(); set => SetName(value); }
 		internal virtual string GetName() => _name;
 		internal virtual void SetName(string v) => _name = v;
-		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		public override bool Equals(object o) => ReferenceEquals(this, o);
 		public override int GetHashCode() => id;
@@ -44,7 +28,6 @@ namespace UnityEngine
 		public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || (!Alive(a) && !Alive(b));
 		public static bool operator !=(Object a, Object b) => !(a == b);
 
-		public static Object[] FindObjectsOfType(Type type) => FindObjectsOfType(type, false);
 		public static Object[] FindObjectsOfType(Type type, bool includeInactive)
 		{
 			var r = new List<Object>();
@@ -56,24 +39,15 @@ namespace UnityEngine
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T), false).Cast<T>().ToArray();
 		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type, false).FirstOrDefault();
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
 		public static Object Instantiate(Object original) => PlayerLoop.Clone(original, null, false, default, default);
 		public static Object Instantiate(Object original, Transform parent) => PlayerLoop.Clone(original, parent, false, default, default);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => PlayerLoop.Clone(original, null, true, position, rotation);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => PlayerLoop.Clone(original, parent, true, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
 
 		public static void Destroy(Object obj) => PlayerLoop.Kill(obj, true);
-		public static void Destroy(Object obj, float t)
-		{
-			if (t <= 0) Destroy(obj);
-			else if (obj is not null) PlayerLoop.doomed.Add((obj, Time.t + t));
-		}
-		public static void DestroyImmediate(Object obj) => Destroy(obj);
-		public static void DontDestroyOnLoad(Object target) { }
 	}
 
 	public class Component : Object
@@ -84,54 +58,39 @@ namespace UnityEngine
 		internal override string GetName() => go?.name;
 		internal override void SetName(string v) { if (go is not null) go.name = v; }
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 	}
 
 	public class Behaviour : Component
 	{
-		internal bool enabledF = true, awoken, live, started;
-		public bool enabled
-		{
-			get => enabledF;
-			set { if (enabledF == value) return; enabledF = value; PlayerLoop.Refresh(this); }
-		}
-		public bool isActiveAndEnabled => enabledF && !destroyed && go.activeInHierarchy;
+		internal bool awoken, live, started;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
+		public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine);
 		public Coroutine StartCoroutine(string methodName)
 		{
 			var m = PlayerLoop.Method(GetType(), methodName);
 			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return Begin(PlayerLoop.Call(this, m) as IEnumerator, methodName);
+			return Begin(PlayerLoop.Call(this, m) as IEnumerator);
 		}
-		Coroutine Begin(IEnumerator routine, string method)
+		Coroutine Begin(IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (destroyed || !go.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!"); return null; }
-			var co = new Coroutine { owner = this, root = routine, method = method };
+			var co = new Coroutine { owner = this };
 			co.stack.Push(routine);
 			PlayerLoop.cos.Add(co);
 			PlayerLoop.Step(co);
 			return co;
 		}
 		void Stop(Func<Coroutine, bool> f) { foreach (var c in PlayerLoop.cos) if (ReferenceEquals(c.owner, this) && f(c)) c.done = true; }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Stop(c => ReferenceEquals(c, routine)); }
-		public void StopCoroutine(IEnumerator routine) { if (routine != null) Stop(c => ReferenceEquals(c.root, routine)); }
-		public void StopCoroutine(string methodName) => Stop(c => c.method == methodName);
 		public void StopAllCoroutines() => Stop(c => true);
 
 		public void Invoke(string methodName, float time) => PlayerLoop.invokes.Add(new PlayerLoop.Invocation { owner = this, method = methodName, at = Time.t + time });
 		public void CancelInvoke() => PlayerLoop.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
 		public void CancelInvoke(string methodName) => PlayerLoop.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName);
-		public bool IsInvoking() => PlayerLoop.invokes.Exists(i => ReferenceEquals(i.owner, this));
-		public bool IsInvoking(string methodName) => PlayerLoop.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName);
 	}
 
 	public sealed class GameObject : Object
@@ -140,7 +99,6 @@ namespace UnityEngine
 		internal Transform tr;
 		internal bool activeSelfF = true, dying;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) { Init(name, false); }
 		public GameObject(string name, params Type[] components)
 		{
@@ -185,9 +143,6 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			if (typeof(Transform).IsAssignableFrom(type)) { if (type == typeof(RectTransform)) ToRect(); return tr; }
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var q in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (q != null && GetComponent(q) is null) AddComponent(q);
 			if (type.Namespace == "UnityEngine.UI") ToRect();
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
@@ -210,8 +165,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default; }
-		public Component GetComponent(Type type) { foreach (var c in comps) if (type.IsInstanceOfType(c)) return c; return null; }
-		public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
 		internal IEnumerable<GameObject> Tree(bool includeInactive)
 		{
 			if (!includeInactive && !activeInHierarchy) return Enumerable.Empty<GameObject>();
@@ -223,16 +176,7 @@ namespace UnityEngine
 			foreach (var c in g.tr.children.ToArray())
 				if (all || c.go.activeSelfF) foreach (var x in Walk(c.go, all)) yield return x;
 		}
-		public T GetComponentInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.comps).OfType<T>().FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.comps).OfType<T>().ToArray();
-		public T GetComponentInParent<T>()
-		{
-			for (var t = tr; t is not null; t = t.parentT)
-				if (t.go.activeInHierarchy) foreach (var c in t.go.comps) if (c is T r) return r;
-			return default;
-		}
-
-		public static GameObject Find(string name) => PlayerLoop.gos.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -243,7 +187,7 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 
 		public Vector3 localPosition { get => lp; set => lp = value; }
-		public Quaternion localRotation { get => lr; set => lr = value; }
+		public Quaternion localRotation { get => lr; }
 		public Vector3 localScale { get => ls; set => ls = value; }
 		public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 		public Vector3 position
@@ -259,17 +203,13 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => parentT is null ? ls : Vector3.Scale(parentT.lossyScale, ls);
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 		static float D(float a, float b) => b == 0 ? 0 : a / b;
 		static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(D(a.x, b.x), D(a.y, b.y), D(a.z, b.z));
 
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 		public void Rotate(Vector3 axis, float angle) => lr = lr * Quaternion.AngleAxis(angle, axis);
-		public void Rotate(Vector3 eulers) => lr = lr * Quaternion.Euler(eulers);
-		public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
 
-		public Transform parent { get => parentT; set => SetParent(value, true); }
+		public Transform parent { get => parentT; }
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -284,41 +224,28 @@ namespace UnityEngine
 			if (before != go.activeInHierarchy) PlayerLoop.UpdateTree(go);
 		}
 		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
-		public Transform Find(string n)
-		{
-			var t = this;
-			foreach (var part in n.Split('/')) { t = t.children.FirstOrDefault(c => c.go.name == part); if (t is null) return null; }
-			return t;
-		}
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 	}
 
 	public class RectTransform : Transform
 	{
 		public Vector2 anchoredPosition { get; set; }
-		public Vector2 sizeDelta { get; set; }
 	}
 
-	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
-		internal IEnumerator root;
-		internal string method;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal Func<bool> ready;
 	}
-	public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+	public sealed class WaitForSeconds { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public class WaitForSecondsRealtime { internal readonly float seconds; public WaitForSecondsRealtime(float time) { seconds = time; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public class AsyncOperation : YieldInstruction
+	public sealed class WaitForEndOfFrame { }
+	public class AsyncOperation
 	{
 		internal long doneAt;
-		public bool allowSceneActivation { get; set; } = true;
-		public bool isDone => allowSceneActivation && PlayerLoop.frameId >= doneAt;
-		public float progress => isDone ? 1 : PlayerLoop.frameId >= doneAt ? 0.9f : 0;
+		public bool isDone => PlayerLoop.frameId >= doneAt;
 	}
 
 	public static class Time
@@ -329,19 +256,12 @@ namespace UnityEngine
 		public static float time => (float)t;
 		public static float deltaTime => inFixed ? fixedDeltaTime : dt;
 		public static float timeScale { get; set; } = 1;
-		public static float unscaledTime => (float)ut;
 		public static float unscaledDeltaTime => udt;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float realtimeSinceStartup => (float)ut;
-		public static int frameCount { get; internal set; }
+		public static float fixedDeltaTime { get; } = 0.02f;
 	}
 
 	public static class Application
 	{
-		public static bool isPlaying => true;
-		public static string persistentDataPath => Environment.CurrentDirectory;
-		public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
-		public static void Quit() { }
 		public static AsyncOperation LoadLevelAdditiveAsync(string levelName)
 		{
 			Debug.Log("Loading scene " + levelName);
@@ -359,7 +279,6 @@ namespace UnityEngine
 		internal static readonly List<Component> comps = new List<Component>();
 		internal static readonly List<Coroutine> cos = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
-		internal static readonly List<(Object o, double at)> doomed = new List<(Object, double)>();
 		internal static long frameId;
 		static double fixedAcc;
 		const double Eps = 1e-4;
@@ -388,7 +307,6 @@ namespace UnityEngine
 			RunInvokes();
 			try { DG.Tweening.DOTween.ManualUpdate(Time.deltaTime, Time.unscaledDeltaTime); } catch (Exception e) { Report(e); }
 			Phase("LateUpdate");
-			Time.frameCount++;
 		}
 
 		public static void Reset()
@@ -396,15 +314,15 @@ namespace UnityEngine
 			foreach (var c in comps) { c.destroyed = true; if (c is Behaviour b) b.live = false; }
 			foreach (var g in gos) g.destroyed = true;
 			foreach (var c in cos) c.done = true;
-			gos.Clear(); comps.Clear(); cos.Clear(); invokes.Clear(); doomed.Clear();
-			Time.t = Time.ut = 0; Time.dt = Time.udt = 0; Time.frameCount = 0; Time.timeScale = 1; Time.inFixed = false;
+			gos.Clear(); comps.Clear(); cos.Clear(); invokes.Clear();
+			Time.t = Time.ut = 0; Time.dt = Time.udt = 0; Time.timeScale = 1; Time.inFixed = false;
 			fixedAcc = 0; frameId = 0;
 			Errors.Clear();
 			DG.Tweening.DOTween.KillAll();
 		}
 
 		static Behaviour[] Snapshot() => comps.OfType<Behaviour>().ToArray();
-		static bool Runs(Behaviour b) => !b.destroyed && b.live && b.enabledF && b.go.activeInHierarchy;
+		static bool Runs(Behaviour b) => !b.destroyed && b.live && b.go.activeInHierarchy;
 		static void Phase(string msg)
 		{
 			foreach (var b in Snapshot())
@@ -438,7 +356,7 @@ namespace UnityEngine
 			if (Call(b, m) is IEnumerator e && b is MonoBehaviour mb && !mb.destroyed) mb.StartCoroutine(e);
 		}
 
-		// Brings a behaviour's Awake/OnEnable/OnDisable state in line with its enabled flag and its object's activity.
+		// Brings a behaviour's Awake/OnEnable/OnDisable state in line with its object's activity.
 		internal static void Refresh(Behaviour b)
 		{
 			if (b.destroyed) return;
@@ -450,7 +368,7 @@ namespace UnityEngine
 				if (b.destroyed) return;
 				act = b.go.activeInHierarchy;
 			}
-			bool live = act && b.enabledF;
+			bool live = act;
 			if (live && !b.live) { b.live = true; Send(b, "OnEnable"); }
 			else if (!live && b.live) { b.live = false; Send(b, "OnDisable"); }
 		}
@@ -544,7 +462,6 @@ namespace UnityEngine
 				if (m == null) Debug.LogWarning("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 				else Call(i.owner, m);
 			}
-			foreach (var d in doomed.Where(d => d.at <= Time.t + Eps).ToList()) { doomed.Remove(d); Kill(d.o, true); }
 		}
 
 		// ---- Instantiate: clone a hierarchy, then copy fields the way Unity serializes them ----
@@ -568,10 +485,9 @@ namespace UnityEngine
 				{
 					var dt = (Transform)d;
 					dt.lp = st.lp; dt.lr = st.lr; dt.ls = st.ls;
-					if (st is RectTransform sr && dt is RectTransform dr) { dr.anchoredPosition = sr.anchoredPosition; dr.sizeDelta = sr.sizeDelta; }
+					if (st is RectTransform sr && dt is RectTransform dr) dr.anchoredPosition = sr.anchoredPosition;
 					continue;
 				}
-				if (s is Behaviour sb) ((Behaviour)d).enabledF = sb.enabledF;
 				CopyFields(s, d, Fields(s.GetType()), map, 0);
 			}
 			root.name = srcGo.name + "(Clone)";

@@ -12,8 +12,6 @@ namespace UnityEngine
 	{
 		static string Str(object m) => m == null ? "Null" : m.ToString();
 		public static void Log(object message) => Console.Out.WriteLine(Str(message));
-		public static void Log(object message, Object context) => Console.Out.WriteLine(Str(message));
-		public static void LogFormat(string format, params object[] args) => Console.Out.WriteLine(string.Format(format, args));
 		public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + Str(message));
 		public static void LogError(object message) => Console.Out.WriteLine("Error: " + Str(message));
 		public static void LogException(Exception e) => Console.Out.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message);
@@ -53,74 +51,48 @@ namespace UnityEngine
 		}
 		public static int GetInt(string key, int defaultValue = 0) => store.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0) => store.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => store.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
 		public static void SetInt(string key, int value) => Set(key, value);
 		public static void SetFloat(string key, float value) => Set(key, value);
-		public static void SetString(string key, string value) => Set(key, value ?? "");
-		public static bool HasKey(string key) => store.ContainsKey(key);
-		public static void DeleteKey(string key) { store.Remove(key); Save(); }
 		public static void DeleteAll() { store.Clear(); Save(); }
 	}
 
 	public static class RenderSettings
 	{
-		public static Color ambientSkyColor, ambientEquatorColor, ambientGroundColor, ambientLight;
+		public static Color ambientSkyColor, ambientEquatorColor, ambientGroundColor;
 		public static float ambientIntensity = 1;
 	}
 
-	public class Light : Behaviour { public float intensity = 1; public Color color = Color.white; public float range = 10; }
-	public class AudioClip : Object { public float length; }
+	public class Light : Behaviour { public float intensity = 1; }
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public bool mute, loop, playOnAwake = true;
-		public float volume = 1;
+		public bool mute;
 		public AudioClip lastOneShot;
 		public int oneShots;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; oneShots++; }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; oneShots++; }
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public bool isKinematic, useGravity = true;
-		public float mass = 1;
 	}
 
-	public class Camera : Behaviour
-	{
-		public float fieldOfView = 60;
-		public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled);
-	}
+	public class Camera : Behaviour { }
 
-	public class CanvasGroup : Behaviour { public float alpha = 1; public bool interactable = true, blocksRaycasts = true; }
+	public class CanvasGroup : Behaviour { public float alpha = 1; }
 
-	public class Material : Object
-	{
-		public Color color = Color.white;
-		public Material() { }
-		public Material(Material source) { name = source.name; color = source.color; }
-	}
+	public class Material : Object { }
 
-	public class Renderer : Component { public Material material, sharedMaterial; public bool enabled = true; }
+	public class Renderer : Component { public Material material; }
 	public class MeshRenderer : Renderer { }
-	public class Texture : Object { }
-	public class Texture2D : Texture { }
 	public class Sprite : Object { }
 
-	public class ParticleSystem : Component
-	{
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-	}
+	public class ParticleSystem : Component { }
 
 	[AttributeUsage(AttributeTargets.Field)]
-	public class TooltipAttribute : Attribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+	public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 }
