@@ -64,6 +64,8 @@ public static class Program
 		int dot = path.LastIndexOf('.');
 		Component target = Find(path.Substring(0, dot));
 		string name = path.Substring(dot + 1);
+		if (target is UnibillPack && name == nameof(UnibillPack.CompletePurchase))
+			throw new ArgumentException("refused: a pack is credited only when the store answers paid; press UnibillPack.InitiatePurchase (the store stand-in answers not paid, paid only to a test's own call)");
 		MethodInfo method = target.GetType().GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length >= args.Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional))
 			?? throw new ArgumentException("no method " + path + " taking " + args.Length + " arguments");
 		ParameterInfo[] parameters = method.GetParameters();
@@ -76,16 +78,21 @@ public static class Program
 	static void Show (string path)
 	{
 		string[] parts = path.Split('.');
-		object value = Find(parts[0]);
+		// A first word that names no component type names a type whose static member is read.
+		Type[] named = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(t => t.Name == parts[0]).ToArray();
+		Type staticType = named.Any(t => typeof(Component).IsAssignableFrom(t)) ? null : named.FirstOrDefault(t => t.GetMember(parts.ElementAtOrDefault(1) ?? "", BindingFlags.Public | BindingFlags.Static).Length > 0);
+		object value = staticType == null ? Find(parts[0]) : null;
 		foreach (string member in parts.Skip(1))
 		{
 			const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-			Type type = value.GetType();
+			Type type = value?.GetType() ?? staticType;
 			FieldInfo field = type.GetField(member, flags);
 			PropertyInfo property = field == null ? type.GetProperty(member, flags) : null;
-			if (field == null && property == null)
+			// A number picks that item of an array or list.
+			bool item = value is IList && int.TryParse(member, out _);
+			if (field == null && property == null && !item)
 				throw new ArgumentException(type.Name + " has no member " + member);
-			value = field != null ? field.GetValue(value) : property.GetValue(value);
+			value = item ? ((IList)value)[int.Parse(member)] : field != null ? field.GetValue(value) : property.GetValue(value);
 			if (value == null)
 				break;
 		}
@@ -98,7 +105,7 @@ public static class Program
 		if (value == null || (value is UnityEngine.Object obj && obj == null))
 			return "null";
 		if (value is GameObject gameObject)
-			return gameObject.activeSelf ? "active" : "inactive";
+			return gameObject.activeInHierarchy ? "active" : gameObject.activeSelf ? "active under an inactive parent" : "inactive";
 		if (value is Text text)
 			return "\"" + text.text + "\"";
 		if (value is ICollection list)
@@ -108,7 +115,7 @@ public static class Program
 		return System.Convert.ToString(value, CultureInfo.InvariantCulture);
 	}
 
-	// "<Component>" or "<object name>/<Component>"; an active one is preferred.
+	// "<Component>" or "<object name>/<Component>" (the name with its spaces left out); an active one is preferred.
 	static Component Find (string path)
 	{
 		string[] parts = path.Split('/');
@@ -116,7 +123,7 @@ public static class Program
 		Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t))
 			?? throw new ArgumentException("no component type " + typeName);
 		Component[] found = UnityEngine.Object.FindObjectsOfType(type, true).Cast<Component>()
-			.Where(c => parts.Length == 1 || c.gameObject.name == parts[0]).ToArray();
+			.Where(c => parts.Length == 1 || c.gameObject.name.Replace(" ", "") == parts[0]).ToArray();
 		return found.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? found.FirstOrDefault()
 			?? throw new ArgumentException("no " + path + " in the scene");
 	}

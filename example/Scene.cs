@@ -212,6 +212,7 @@ public static class Scene
 		WeaponDealer dealer = Add<WeaponDealer>("WeaponDealer", shop);
 		dealer.WeaponDealerScreen.SetActive(false);
 		dealer.UpgradeScreen.SetActive(false);
+		dealer.UpgradeScreen.transform.SetParent(dealer.WeaponDealerScreen.transform, false);
 		dealer.weaponCategories.Add(new WeaponDealer.WeaponCategory { Name = "All", WeaponsInCategory = new List<Weapon>(weapons) });
 		dealer.weaponCategories.Add(new WeaponDealer.WeaponCategory { Name = "Heavy", WeaponsInCategory = weapons.GetRange(4, 4) });
 
@@ -321,7 +322,7 @@ public static class Scene
 		daily.spawnStyle = WaveSettings.WavesStyle.Daily;
 		for (int day = 0; day < 5; day++)
 		{
-			daily.everyDay.Add(new DailyVersion { dayNumber = day + 1, totalWaves = 2, maxEscapees = 3, spawnRest = 0.5f, teamUp = day == 1, totalBurst = 2, unitsPerWave = 4, spawnLike = WaveSettings.ChangeSpawn.perBurst, dollahs = 10 + 5 * day });
+			daily.everyDay.Add(new DailyVersion { dayNumber = day + 1, totalWaves = 6, maxEscapees = 3, spawnRest = 0.5f, teamUp = day == 1, totalBurst = 2, unitsPerWave = 4, spawnLike = WaveSettings.ChangeSpawn.perBurst, dollahs = 10 + 5 * day });
 		}
 
 		WaveSettings endless = NewWaveSettings("EndlessWaves", waves, network, fork);

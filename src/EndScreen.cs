@@ -13,6 +13,7 @@ public class EndScreen : MonoBehaviour
 	public Text XPText;
 	public Text TimeText;
 	public Text ShotsText;
+	public GameObject VideoButton;
 
 	LevelManager.CampaignStats stats;
 
@@ -26,6 +27,7 @@ public class EndScreen : MonoBehaviour
 		EndScreenHolder.SetActive(true);
 		WonTitle.SetActive(won);
 		LostTitle.SetActive(!won);
+		VideoButton.SetActive(true);
 
 		if (stats == null)
 			return;
@@ -43,9 +45,11 @@ public class EndScreen : MonoBehaviour
 
 	void PayVideoReward ()
 	{
-		if (stats == null)
+		if (stats == null || !VideoButton.activeSelf)
 			return;
 
+		// Paid once for an end screen: its button is hidden until the next one.
+		VideoButton.SetActive(false);
 		Account.instance.SoftCurrency += stats.VideoReward;
 		Account.instance.Save();
 		MenuManager.instance.UpdateTopbar();

@@ -464,12 +464,13 @@ public class MenuManager : MonoBehaviour
 	{
 		UIManager.instance.InterfaceScreen.SetActive(false);
 		UIManager.instance.EndScreen.gameObject.SetActive(false);
+		UIManager.instance.PauseScreen.SetActive(false);
+		SettingsMenu.SetActive(false);
 		TopBar.SetActive(true);
 		menuBar.ShowMenuBar();
 		ShowMainMenu();
 		EnvironmentManager.instance.LoadMenu();
 		SoundManager.instance.PlayMenu();
-		UpdateTopbar();
 
 		if (AskToRate)
 		{
@@ -483,6 +484,7 @@ public class MenuManager : MonoBehaviour
 		}
 
 		Account.instance.CheckExperience(ExperienceTargets[Mathf.Clamp(Account.instance.PlayerLevel - 1, 0, ExperienceTargets.Count - 1)]);
+		UpdateTopbar();
 	}
 
 	public void ShowMainMenu ()

@@ -30,6 +30,11 @@ public class Player : MonoBehaviour
 	public void SetWeapon ()
 	{
 		myWeapon = Database.instance.Weapons[myCustomization.EquippedWeapon];
+		// The player's scope and muzzle go on the weapon only where it owns them; else its first owned one.
+		if (!myWeapon.allmyScopes[myCustomization.EquippedScope].Unlocked)
+			myCustomization.EquippedScope = myWeapon.allmyScopes.FindIndex(scope => scope.Unlocked);
+		if (!myWeapon.allmyMuzzles[myCustomization.EquippedMuzzle].Unlocked)
+			myCustomization.EquippedMuzzle = myWeapon.allmyMuzzles.FindIndex(muzzle => muzzle.Unlocked);
 		myWeapon.equipedScope = myCustomization.EquippedScope;
 		myWeapon.equipedMuzzle = myCustomization.EquippedMuzzle;
 		weaponFunctions.SetData();
@@ -104,7 +109,7 @@ public class Player : MonoBehaviour
 			explosiveRounds--;
 			foreach (GangMember other in FindObjectsOfType<GangMember>())
 			{
-				if (Vector3.Distance(other.transform.position, hitPoint) <= blastRadius)
+				if (other != target && Vector3.Distance(other.transform.position, hitPoint) <= blastRadius)
 					other.KillNPC(other.transform.position, false);
 			}
 		}

@@ -66,7 +66,7 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Does nothing if Account has not been created yet; only the menu music and the fx array
+	/// Does nothing if Account has not been created yet; the three music sources and the fx array
 	/// follow the mute flags.
 	/// </summary>
 	public void SetMusic ()
@@ -75,6 +75,8 @@ public class SoundManager : MonoBehaviour {
 		return;
 
 		MenuMusic.mute = Account.instance.MuteMusic;
+		ActionMusic.mute = Account.instance.MuteMusic;
+		SneakMusic.mute = Account.instance.MuteMusic;
 
 		foreach(AudioSource AS in fx)
 		{

@@ -36,6 +36,7 @@ public class TutorialManager : MonoBehaviour {
 
     void OnDisable()
     {
+        isActive = false;
         CrimeBar.SetActive(true);
         FireButton.SetActive(true);
         BreathButton.SetActive(true);

@@ -236,6 +236,8 @@ public class WaveSettings : MonoBehaviour {
     }
 
     public void quitGame() {
+        // A run not won is lost before its units are removed, so their checks do not end it again.
+        hasLost = !hasWon;
         // Iterates a copy because RemovePrisoner removes from gangmemberTracker.
         List <DailyGangmember> Ducklings = new List<DailyGangmember>(gangmemberTracker);
         foreach (DailyGangmember dock in Ducklings) {
@@ -304,7 +306,9 @@ public class WaveSettings : MonoBehaviour {
 
     IEnumerator WaitandSpawn (float waitTime) {
         yield return new WaitForSeconds(waitTime);
-        SetEnemy(GetSpawnLocation());
+        if (!hasWon && !hasLost) {
+            SetEnemy(GetSpawnLocation());
+        }
         ProceedWave();
     }
 

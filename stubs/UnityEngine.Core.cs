@@ -47,7 +47,7 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
 
-		public static void Destroy(Object obj) => PlayerLoop.Kill(obj, true);
+		public static void Destroy(Object obj) => PlayerLoop.Doom(obj);
 	}
 
 	public class Component : Object
@@ -292,6 +292,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			Flush();
 			frameId++;
 			Time.udt = FrameLength; Time.ut += FrameLength;
 			Time.dt = FrameLength * Time.timeScale; Time.t += Time.dt;
@@ -307,6 +308,7 @@ namespace UnityEngine
 			RunInvokes();
 			try { DG.Tweening.DOTween.ManualUpdate(Time.deltaTime, Time.unscaledDeltaTime); } catch (Exception e) { Report(e); }
 			Phase("LateUpdate");
+			Flush();
 		}
 
 		public static void Reset()
@@ -314,7 +316,7 @@ namespace UnityEngine
 			foreach (var c in comps) { c.destroyed = true; if (c is Behaviour b) b.live = false; }
 			foreach (var g in gos) g.destroyed = true;
 			foreach (var c in cos) c.done = true;
-			gos.Clear(); comps.Clear(); cos.Clear(); invokes.Clear();
+			gos.Clear(); comps.Clear(); cos.Clear(); invokes.Clear(); doomed.Clear();
 			Time.t = Time.ut = 0; Time.dt = Time.udt = 0; Time.timeScale = 1; Time.inFixed = false;
 			fixedAcc = 0; frameId = 0;
 			Errors.Clear();
@@ -384,6 +386,11 @@ namespace UnityEngine
 		}
 
 		// ---- destruction ----
+		// As in the engine, Destroy takes effect at the end of the frame (a call between frames, at
+		// the start of the next one): until then the object is still found.
+		static readonly List<Object> doomed = new List<Object>();
+		internal static void Doom(Object o) { if (o is not null && !doomed.Contains(o)) doomed.Add(o); }
+		static void Flush() { foreach (var o in doomed.ToArray()) Kill(o, true); doomed.Clear(); }
 		internal static void Kill(Object o, bool messages)
 		{
 			if (o is null || o.destroyed) return;

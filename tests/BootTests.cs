@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -60,6 +58,7 @@ public class BootTests : SceneTest
 		Assert.Equal(2, Account.PlayerLevel);
 		Assert.Equal(30, Account.Experience);
 		Assert.Equal(2, Account.HardCurrency);
+		Assert.Equal("2", MenuManager.instance.HardCurrencyText.text);
 		Assert.True(MenuManager.instance.LevelUpScreen.gameObject.activeSelf);
 		Assert.Equal("2", MenuManager.instance.LevelUpScreen.LevelText.text);
 		Assert.Equal("2", MenuManager.instance.LevelUpScreen.IAPLeft.text);
@@ -102,7 +101,7 @@ public class BootTests : SceneTest
 		Assert.False(sound.death.mute);
 
 		sound.StopMusic();
-		Assert.True(sound.MenuMusic.mute);
+		Assert.True(sound.MenuMusic.mute && sound.SneakMusic.mute && sound.ActionMusic.mute);
 		Assert.Equal(1, PlayerPrefs.GetInt("MuteMusic", 0));
 		sound.PlayMusic();
 		Assert.False(sound.MenuMusic.mute);
@@ -125,10 +124,7 @@ public class BootTests : SceneTest
 	[Fact]
 	public void MenuScenesLoadOnceAndEachEnvironmentAppliesItsAmbience ()
 	{
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try
+		string log = Logged(() =>
 		{
 			PlayerLoop.Reset();
 			Scene.Build();
@@ -137,13 +133,9 @@ public class BootTests : SceneTest
 			Wait(0.2f);
 			EnvironmentManager.instance.LoadMenu();
 			Wait(0.2f);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Single(Regex.Matches(log.ToString(), "Menu_Lightmapped"));
-		Assert.Single(Regex.Matches(log.ToString(), "MiamiSniper"));
+		});
+		Assert.Single(Regex.Matches(log, "Menu_Lightmapped"));
+		Assert.Single(Regex.Matches(log, "MiamiSniper"));
 		Assert.Equal(1f, RenderSettings.ambientIntensity);
 
 		EnvironmentManager.instance.LoadGame();

@@ -119,8 +119,11 @@ public class CampaignTests : SceneTest
 		Assert.False(UI.EndScreen.gameObject.activeSelf);
 
 		StartLevel(1);
+		UI.ShowPauseScreen();
+		UI.OpenPauseOptions();
 		UI.QuitToCustomize();
 		Wait(1.5f);
+		Assert.False(UI.PauseScreen.activeSelf || MenuManager.instance.SettingsMenu.activeSelf);
 		Assert.True(MenuManager.instance.CustomizeScreen.activeSelf);
 		Assert.False(MenuManager.instance.MainMenu.activeSelf);
 	}
@@ -196,6 +199,19 @@ public class CampaignTests : SceneTest
 		GameManager.instance.StopGame();
 		Assert.True(tutorial.TouchPad.gameObject.activeSelf);
 		Assert.True(tutorial.FireButton.activeSelf);
+
+		// Left at the breath step, level 0 won: on level 1 the tutorial no longer acts.
+		StartLevel(0);
+		tutorial.CloseAndNext();
+		tutorial.CloseAndNext();
+		UI.ToggleZoom(true);
+		StopEveryCrime();
+		GameManager.instance.NextCampaign();
+		Wait(1.5f);
+		breath.HoldBreath();
+		Wait(0.5f);
+		Assert.False(windows[4].activeSelf);
+		Assert.True(tutorial.BreathButton.activeSelf);
 	}
 
 	[Fact]
@@ -213,5 +229,8 @@ public class CampaignTests : SceneTest
 		Assert.Equal(50, Account.SoftCurrency);
 		Assert.Equal(50, PlayerPrefs.GetInt("SoftCurrency", 0));
 		Assert.Equal("50", MenuManager.instance.SoftCurrencyText.text);
+		Assert.False(UI.EndScreen.VideoButton.activeSelf);
+		UI.EndScreen.WatchVideo();
+		Assert.Equal(50, Account.SoftCurrency);
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -32,6 +33,23 @@ public abstract class SceneTest : IDisposable
 	protected static void Wait (float seconds)
 	{
 		PlayerLoop.Run(seconds);
+	}
+
+	// What the game printed while the action ran.
+	protected static string Logged (Action action)
+	{
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
 	}
 
 	protected static T Find<T> (string objectName = null) where T : Component

@@ -111,6 +111,14 @@ public class ShopTests : SceneTest
 		Assert.True(On(Menu.MainMenu) && Off(Dealer.WeaponDealerScreen));
 		Assert.Equal("Hunter", Stats.WeaponName.text);
 		Assert.True(On(hunter.MenuModel.WeaponModel.gameObject) && Off(scout.MenuModel.WeaponModel.gameObject));
+
+		// Marksman owns only its first scope and muzzle: equipped, it gets those.
+		Find<Weapon>("Marksman").Unlocked = true;
+		Dealer.ShowWeaponDealer();
+		Dealer.NextWeapon(1);
+		Dealer.NextWeapon(1);
+		Dealer.EquipWeapon();
+		Assert.Equal(new[] { 3, 0, 0, 0, 0 }, Saved("EquippedWeapon", "EquippedScope", "EquippedMuzzle", "Weapon3Scope", "Weapon3Muzzle"));
 	}
 
 	[Fact]
@@ -178,9 +186,12 @@ public class ShopTests : SceneTest
 		Assert.True(On(Stats.weaponBtn.tokenButton) && Off(Stats.weaponBtn.SoftButton, Stats.weaponBtn.HardButton));
 		Assert.Equal("30", Stats.weaponBtn.tokenCost.text);
 		Assert.Equal(new[] { 1 }, Enumerable.Range(0, 4).Where(i => Stats.weaponBtn.TokenIcons[i].activeSelf));
+		// Falcon owns only its first scope and muzzle: bought, it gets those, not the player's second ones.
+		Find<PlayerCustomization>().SetScope(1);
+		Find<PlayerCustomization>().SetMuzzle(1);
 		Stats.BuyWeaponWithTokens(30);
 		Confirm.ProcessPayment();
-		Assert.Equal(new[] { 0, 1 }, Saved("ComptonTokens", "Weapon5Unlocked"));
+		Assert.Equal(new[] { 0, 1, 0, 0, 0, 0 }, Saved("ComptonTokens", "Weapon5Unlocked", "Weapon5Scope", "Weapon5Muzzle", "EquippedScope", "EquippedMuzzle"));
 	}
 
 	// A scope within the player's level is bought with soft currency, a muzzle above it with hard.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,7 +29,7 @@ public class WaveTests : SceneTest
 	[Fact]
 	public void DailyRunWinsAfterEveryWaveAndAdvancesTheDayUpToFour ()
 	{
-		Day(0).waveRest = 1;
+		Day(0).waveRest = 1; Day(0).totalWaves = 2;
 		Waves.SetWaveData(Daily);
 		Find<UIManager>().PressFire();
 		Wait(15);
@@ -61,11 +62,13 @@ public class WaveTests : SceneTest
 		Assert.Equal("Current Wave: 6/6", Waves.waveNumberText.text);
 	}
 
-	/// <summary>Loss at the escape limit with no Gotcha allowance left: no panel, the run stops.</summary>
+	/// <summary>Loss at the escape limit with no Gotcha allowance left: no panel, the run stops,
+	/// and a spawn still waiting then brings no unit.</summary>
 	[Fact]
 	public void EscapeLimitWithoutGotchaEndsTheRunLost ()
 	{
 		Day(0).maxEscapees = 2;
+		Day(0).unitsPerWave = Day(0).totalBurst = 20;
 		Iap.IAPusesPerGame[1] = 0;
 		Waves.SetWaveData(Daily);
 		Wait(10);
@@ -85,7 +88,7 @@ public class WaveTests : SceneTest
 	public void SpawnPointAdvancesPerUnitBurstOrWave (WaveSettings.ChangeSpawn like, string sides)
 	{
 		DailyVersion day = Day(0);
-		day.spawnLike = like; day.spawnRest = 0.2f; day.burstRest = 0.5f; day.waveRest = 0.5f;
+		day.spawnLike = like; day.spawnRest = 0.2f; day.burstRest = 0.5f; day.waveRest = 0.5f; day.totalWaves = 2;
 		Waves.SetWaveData(Daily);
 		List<DailyGangmember> seen = new List<DailyGangmember>();
 		string got = "";
@@ -155,6 +158,7 @@ public class WaveTests : SceneTest
 		Assert.Equal(4, Daily.gangmemberTracker.Count);
 		Iap.Nuke();
 		Assert.Empty(Daily.gangmemberTracker);
+		Wait(0.02f);
 		Assert.Empty(Object.FindObjectsOfType<DailyGangmember>());
 		Assert.Equal("Score: 40", Waves.scoreText.text);
 		Assert.Equal("1", Iap.IAPusesLabel[0].text);
@@ -186,7 +190,8 @@ public class WaveTests : SceneTest
 
 		Wait(1);
 		Assert.True(Iap.gotchaPanel.activeSelf);
-		Iap.CancelGotcha();
+		string log = Logged(Iap.CancelGotcha);
+		Assert.Single(Regex.Matches(log, "Failed Daily"));
 		Assert.False(Iap.gotchaPanel.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Lost);
