@@ -6,6 +6,7 @@
 // <name>/<Component> picks one of several components by its object's name.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -79,7 +80,7 @@ public static class Program
 	{
 		string[] parts = path.Split('.');
 		// A first word that names no component type names a type whose static member is read.
-		Type[] named = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(t => t.Name == parts[0]).ToArray();
+		Type[] named = Types.Where(t => t.Name == parts[0]).ToArray();
 		Type staticType = named.Any(t => typeof(Component).IsAssignableFrom(t)) ? null : named.FirstOrDefault(t => t.GetMember(parts.ElementAtOrDefault(1) ?? "", BindingFlags.Public | BindingFlags.Static).Length > 0);
 		object value = staticType == null ? Find(parts[0]) : null;
 		foreach (string member in parts.Skip(1))
@@ -115,12 +116,14 @@ public static class Program
 		return System.Convert.ToString(value, CultureInfo.InvariantCulture);
 	}
 
+	static IEnumerable<Type> Types => AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes());
+
 	// "<Component>" or "<object name>/<Component>" (the name with its spaces left out); an active one is preferred.
 	static Component Find (string path)
 	{
 		string[] parts = path.Split('/');
 		string typeName = parts[parts.Length - 1];
-		Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t))
+		Type type = Types.FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t))
 			?? throw new ArgumentException("no component type " + typeName);
 		Component[] found = UnityEngine.Object.FindObjectsOfType(type, true).Cast<Component>()
 			.Where(c => parts.Length == 1 || c.gameObject.name.Replace(" ", "") == parts[0]).ToArray();
