@@ -11,7 +11,8 @@ public class DailyGangmember : GangMember
 
 	public int scoreWorth;
 	public float MoveSpeed;
-	// The branch to take at each bifurcation node, in the order of WaveSettings.bifurcationNode.
+	// The branch to take at each bifurcation node, in the order of WaveSettings.bifurcationNode
+	// with its empty entries left out.
 	public List<int> nodeChoice = new List<int>();
 
 	WaveSettings settings;
@@ -41,7 +42,7 @@ public class DailyGangmember : GangMember
 			return;
 		}
 
-		int bifurcation = settings.bifurcationNode.IndexOf(node);
+		int bifurcation = settings.bifurcationNode.FindAll(n => n != null).IndexOf(node);
 		if (bifurcation >= 0 && bifurcation < nodeChoice.Count)
 			targetNode = node.NodeConnections[nodeChoice[bifurcation]];
 		else

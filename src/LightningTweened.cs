@@ -55,15 +55,15 @@ public class LightningTweened : MonoBehaviour {
 
     void PlaySound()
     {
-        if(aSource != null)
-        aSource.PlayOneShot(SoundClips[Mathf.FloorToInt( SoundClips.Length * Random.value)]);
+        if(aSource != null && SoundClips.Length > 0)
+        aSource.PlayOneShot(SoundClips[Random.Range(0, SoundClips.Length)]);
     }
 
     void ShowVisuals()
     {
-        if(LightningVisual!=null)
+        if(LightningVisual!=null && LightningVisual.Length > 0)
         {
-            LightningVisual[Mathf.FloorToInt(LightningVisual.Length * Random.value)].CallLightning();
+            LightningVisual[Random.Range(0, LightningVisual.Length)].CallLightning();
         }
     }
 }

@@ -56,10 +56,13 @@ public class UpgradeSlider : MonoBehaviour
 	public void ShowNewStats(float compareWith )//compareWith cpmes from the weapon
 	{
 
-		if (compareWith<normalValue) {//the output is lowe than the actual slot stats
-			slideLessShown.value=compareWith;
-		} else if (compareWith>normalValue) {
-			slideOver.value = compareWith;
+		// A flipped slider compares and shows both values as SetNewValue shows them.
+		float shown = flipValue ? slideCurActual.minValue + (slideCurActual.maxValue - compareWith) : compareWith;
+		float normalShown = flipValue ? slideCurActual.minValue + (slideCurActual.maxValue - normalValue) : normalValue;
+		if (shown<normalShown) {//the output is lowe than the actual slot stats
+			slideLessShown.value=shown;
+		} else if (shown>normalShown) {
+			slideOver.value = shown;
 
 		} else {
 			SetNewValue (compareWith);
@@ -79,8 +82,7 @@ public class UpgradeSlider : MonoBehaviour
 		// min 0 and max 10, a value of 3 shows as 7.
 		if (flipValue) {//ZOOM
 			normalValue = freshValue;
-			// normalValue keeps the raw value even here, so ShowNewStats compares raw values but
-			// then writes them unflipped.
+			// normalValue keeps the raw value even here; ShowNewStats flips it to compare.
 			slideOver.value = (slideOver.minValue + (slideOver.maxValue - normalValue));
 			slideCurActual.value = (slideCurActual.minValue+(slideCurActual.maxValue - normalValue));
 			slideLessShown.value = (slideLessShown.minValue+(slideLessShown.maxValue - normalValue));

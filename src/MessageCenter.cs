@@ -26,7 +26,7 @@ public class MessageCenter : MonoBehaviour {
         freshTextRect.position = transform.position;
         if (moveUp) {
             // Only the moveUp case drifts, by 5 units, over the message's whole lifetime.
-            freshTextRect.DOLocalMoveY(freshTextRect.position.y + 5, length);
+            freshTextRect.DOLocalMoveY(freshTextRect.localPosition.y + 5, length);
         }
         FadeIn(length, freshText);
         StartCoroutine(waitandFade(length, freshText));

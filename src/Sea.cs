@@ -24,11 +24,11 @@ public class Sea : MonoBehaviour {
     void OnEnable()
 	{
 		if (axis == Axis.Z)
-			transform.localEulerAngles = new Vector3(transform.localRotation.x, transform.localRotation.y, transform.localRotation.z- amount);
+			transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z- amount);
 		if (axis == Axis.X)
-			transform.localEulerAngles = new Vector3(transform.localRotation.x- amount, transform.localRotation.y, transform.localRotation.z);
+			transform.localEulerAngles = new Vector3(transform.localEulerAngles.x- amount, transform.localEulerAngles.y, transform.localEulerAngles.z);
 		if (axis == Axis.Y)
-			transform.localEulerAngles = new Vector3(transform.localRotation.x, transform.localRotation.y - amount, transform.localRotation.z);
+			transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y - amount, transform.localEulerAngles.z);
 
 
 		if (axis == Axis.Z)

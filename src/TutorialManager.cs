@@ -89,6 +89,7 @@ public class TutorialManager : MonoBehaviour {
     public void QuitTutorial()
     {
         Debug.Log("QuitTutorial");
+        isActive = false;
 
         CancelInvoke("CloseAndNext");
         TouchPad.gameObject.SetActive(true);
@@ -121,11 +122,12 @@ public class TutorialManager : MonoBehaviour {
 
     void OpenTutorialWindow(GameObject tut)
     {
-        // While a fade is running, the current window is hidden at once instead of faded out.
-        // curTutorialWindow must not be null here.
+        // While a fade is running, the current window, if one was opened, is hidden at once instead
+        // of faded out.
         if (FadeManager.instance.inTransition)
         {
-            curTutorialWindow.SetActive(false);
+            if (curTutorialWindow != null)
+                curTutorialWindow.SetActive(false);
             FadeManager.instance.DoFade(null, tut.GetComponent<CanvasGroup>());
         }
         else

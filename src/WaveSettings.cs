@@ -259,7 +259,7 @@ public class WaveSettings : MonoBehaviour {
 
     /// <summary>
     /// Picks one random branch per bifurcation node for the whole burst. Null nodes are skipped, so
-    /// indexes in this list can fall out of step with bifurcationNode.
+    /// this list holds one entry per node that is set.
     /// </summary>
     void GetChoice() {
         currentBurstChoice.Clear();
@@ -355,9 +355,9 @@ public class WaveSettings : MonoBehaviour {
             if (currDay.teamUp) {
                 for (int i = 0; i < bifurcationNode.Count; i++) {
                     if (bifurcationNode[i]) {
-                        // Indexed by i, which assumes no null entries in bifurcationNode; a null
-                        // entry shifts currentBurstChoice.
-                        freshOneWithData.nodeChoice.Add(currentBurstChoice[i]);
+                        // Both lists skip null entries, so the unit's next choice is the one at its
+                        // own count.
+                        freshOneWithData.nodeChoice.Add(currentBurstChoice[freshOneWithData.nodeChoice.Count]);
                     }
                 }
             }

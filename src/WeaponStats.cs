@@ -146,7 +146,7 @@ public class WeaponStats : MonoBehaviour {
 		if (myWeapon.Unlocked) {
 
 			if (myScope.Unlocked) {
-				if (myWeapon.equipedScope == GameManager.instance.player.myCustomization.EquippedScope) {
+				if (scopeIndex == GameManager.instance.player.myCustomization.EquippedScope) {
 					scopeBtn.Bought.SetActive (false);
 				} else {
 					scopeBtn.Bought.SetActive (true);
@@ -188,14 +188,14 @@ public class WeaponStats : MonoBehaviour {
 		}
 		myMuzzle.gameObject.SetActive (true);
 
-		// Recoil is shown as the remainder of RecoilPower after dividing by the equipped muzzle's
-		// recoilReduction; with 10 and 4 that is 2. A zero reduction on an int field would throw.
-		RecoilFill.SetNewValue(myWeapon.RecoilPower%myWeapon.allmyMuzzles[myWeapon.equipedMuzzle].recoilReduction);
-		RecoilFill.ShowNewStats(myWeapon.RecoilPower%myWeapon.allmyMuzzles[myWeapon.equipedMuzzle].recoilReduction);
+		// Recoil is shown as RecoilPower divided by a muzzle's recoilReduction; with 10 and 4 that is
+		// 2.5. The baseline is the equipped muzzle's and the compare value the previewed one's.
+		RecoilFill.SetNewValue((float)myWeapon.RecoilPower/myWeapon.allmyMuzzles[myWeapon.equipedMuzzle].recoilReduction);
+		RecoilFill.ShowNewStats((float)myWeapon.RecoilPower/myMuzzle.recoilReduction);
 		MuzzleNotBought.SetActive (!myMuzzle.Unlocked);
 		if (myWeapon.Unlocked) {
 			if (myMuzzle.Unlocked) {
-				if (myWeapon.equipedMuzzle == GameManager.instance.player.myCustomization.EquippedMuzzle) {
+				if (muzzleIndex == GameManager.instance.player.myCustomization.EquippedMuzzle) {
 					muzzleBtn.Bought.SetActive (false);
 				} else {
 					muzzleBtn.Bought.SetActive (true);

@@ -164,6 +164,14 @@ public class CampaignTests : SceneTest
 	[Fact]
 	public void TutorialMovesOnStepByStep ()
 	{
+		// Turned on while a fade runs, the tutorial still opens its first window.
+		ObjectiveSet set = LevelManager.instance.Campaign[0].ObjectiveSets[0];
+		MenuManager.instance.ShowMainMenu();
+		set.gameObject.SetActive(true);
+		Wait(0.5f);
+		Assert.True(TutorialManager.instance.TutorialWindows[0].activeSelf);
+		set.gameObject.SetActive(false);
+
 		StartLevel(0);
 		TutorialManager tutorial = TutorialManager.instance;
 		GameObject[] windows = tutorial.TutorialWindows.ToArray();
@@ -212,6 +220,15 @@ public class CampaignTests : SceneTest
 		Wait(0.5f);
 		Assert.False(windows[4].activeSelf);
 		Assert.True(tutorial.BreathButton.activeSelf);
+
+		// Quit at the zoom step, zooming opens no window.
+		StartLevel(0);
+		tutorial.CloseAndNext();
+		tutorial.CloseAndNext();
+		tutorial.QuitTutorial();
+		UI.ToggleZoom(true);
+		Wait(0.5f);
+		Assert.All(windows, w => Assert.False(w.activeSelf));
 	}
 
 	[Fact]

@@ -87,6 +87,25 @@ public class EffectsTests : SceneTest
 		Assert.Equal(3, flashes);
 		Assert.Equal(1, thunder.oneShots);
 		Assert.Contains(thunder.lastOneShot, storm.SoundClips);
+
+		// Turned on again with an authored turn, Sea rocks from that turn.
+		sea.gameObject.SetActive(false);
+		sea.localEulerAngles = new Vector3(0, 90, 0);
+		sea.gameObject.SetActive(true);
+		Near(new Vector3(0, 90, 2), sea.eulerAngles);
+	}
+
+	/// <summary>A storm with no bolts or thunder clips set still flashes, on its own random times.</summary>
+	[Fact]
+	public void StormWithoutBoltsOrThunderClipsFlashesQuietly ()
+	{
+		Random.InitState(1);
+		LightningTweened storm = Find<LightningTweened>();
+		storm.LightningVisual = new DigitalRuby.ThunderAndLightning.LightningBoltPrefabScriptBase[0];
+		storm.SoundClips = new AudioClip[0];
+		Wait(12);
+		Assert.Empty(PlayerLoop.Errors);
+		Assert.Equal(0, storm.GetComponent<AudioSource>().oneShots);
 	}
 
 	/// <summary>Basics moves its cubes by (-2, 2, 0) and back, endlessly; Sequences moves, turns and squashes its target, 4 legs back and forth.</summary>

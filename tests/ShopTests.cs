@@ -162,7 +162,7 @@ public class ShopTests : SceneTest
 		Dealer.NextWeapon(1);
 		Assert.Equal(1f, Stats.Star1Fill.fillAmount);
 		Assert.Equal(15f / 85, Stats.Star2Fill.fillAmount, 4);
-		Assert.Equal(3f, Stats.RecoilFill.slideCurActual.value);
+		Assert.Equal(11f / 4, Stats.RecoilFill.slideCurActual.value);
 		Assert.True(On(Stats.NotBoughtState, Stats.weaponBtn.SoftButton, Stats.weaponBtn.NotLocked));
 		Assert.Equal(new[] { "POWER: \n40 / 280", "500", "20" }, new[] { Stats.WeaponRating, Stats.weaponBtn.SoftCost, Stats.weaponBtn.HardCost }.Select(t => t.text));
 		Stats.BuyWeapon(true);
@@ -192,6 +192,22 @@ public class ShopTests : SceneTest
 		Stats.BuyWeaponWithTokens(30);
 		Confirm.ProcessPayment();
 		Assert.Equal(new[] { 0, 1, 0, 0, 0, 0 }, Saved("ComptonTokens", "Weapon5Unlocked", "Weapon5Scope", "Weapon5Muzzle", "EquippedScope", "EquippedMuzzle"));
+	}
+
+	// An owned attachment previewed from its button is compared with the equipped one, and can be equipped.
+	[Fact]
+	public void PreviewedAttachmentIsComparedWithTheEquippedOne ()
+	{
+		Weapon scout = Find<Weapon>("Scout");
+		scout.allmyScopes[1].Unlocked = scout.allmyMuzzles[1].Unlocked = true;
+		Dealer.ShowWeaponDealer();
+		Stats.SetMuzzle(1);
+		Assert.Equal(new[] { 10f / 4, 10f / 3 }, new[] { Stats.RecoilFill.slideCurActual.value, Stats.RecoilFill.slideOver.value });
+		Assert.True(Stats.muzzleBtn.Bought.activeSelf);
+		// Zoom is flipped on a 0-10 bar: the second scope's 4 shows as 6 below the equipped scope's 8.
+		Stats.SetScope(1);
+		Assert.Equal(new[] { 8f, 6f, 8f }, new[] { Stats.ZoomFill.slideCurActual.value, Stats.ZoomFill.slideLessShown.value, Stats.ZoomFill.slideOver.value });
+		Assert.True(Stats.scopeBtn.Bought.activeSelf);
 	}
 
 	// A scope within the player's level is bought with soft currency, a muzzle above it with hard.

@@ -104,10 +104,11 @@ public class WaveTests : SceneTest
 		Assert.Equal(sides, got);
 	}
 
-	/// <summary>Day index 1 teams up: a burst shares one branch choice and walks it.</summary>
+	/// <summary>Day index 1 teams up: a burst shares one branch choice and walks it; an empty fork slot is passed over.</summary>
 	[Fact]
 	public void TeamUpBurstTakesOneBranch ()
 	{
+		Daily.bifurcationNode.Insert(0, null);
 		Daily.thisDay = 1;
 		DailyVersion day = Day(1);
 		day.totalWaves = 1; day.unitsPerWave = 8; day.totalBurst = 4; day.spawnRest = 0.2f; day.burstRest = 0.5f; day.maxEscapees = 99;
@@ -147,6 +148,13 @@ public class WaveTests : SceneTest
 		Shoot();
 		Assert.Equal("Score: 70", Waves.scoreText.text);
 		Assert.Equal("+10", LastMessage);
+
+		// A message that moves up drifts 5 over its life from where it starts, wherever the centre stands.
+		Wait(2.6f);
+		Waves.MessageParent.transform.position = new Vector3(0, 100, 0);
+		Waves.MessageParent.ShowFeedbackMessage("Up", 2.5f, true);
+		Wait(1.25f);
+		Assert.Equal(2.5f, Waves.MessageParent.GetComponentsInChildren<Text>().Last().transform.localPosition.y, 0.1f);
 	}
 
 	[Fact]
