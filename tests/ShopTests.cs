@@ -194,7 +194,7 @@ public class ShopTests : SceneTest
 		Assert.Equal(new[] { 0, 1, 0, 0, 0, 0 }, Saved("ComptonTokens", "Weapon5Unlocked", "Weapon5Scope", "Weapon5Muzzle", "EquippedScope", "EquippedMuzzle"));
 	}
 
-	// An owned attachment previewed from its button is compared with the equipped one, and can be equipped.
+	// An owned attachment previewed from its button is compared with the equipped one and shows its equip button.
 	[Fact]
 	public void PreviewedAttachmentIsComparedWithTheEquippedOne ()
 	{
