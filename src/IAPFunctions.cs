@@ -92,7 +92,7 @@ public class IAPFunctions : MonoBehaviour {
             IAPuses[2] -= 1;
             IAPusesPerGame[2] -= 1;
             updateUsesLeft();
-            GameManager.instance.player.GetComponent<Player>().explosiveRounds = amountOfExplosiveRounds;
+            GameManager.instance.player.explosiveRounds = amountOfExplosiveRounds;
         } else {
             IAPButtons[2].interactable = false;
         }

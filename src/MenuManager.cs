@@ -317,7 +317,7 @@ public class WeaponDealer : MonoBehaviour
 	/// </summary>
 	public void EquipWeapon()
 	{
-		curCategory.WeaponsInCategory [curIndex].MenuModel.GetComponent<WeaponItem>().WeaponModel.gameObject.SetActive (false);
+		curCategory.WeaponsInCategory [curIndex].MenuModel.WeaponModel.gameObject.SetActive (false);
 		GameManager.instance.player.myCustomization.SetWeapon (curWeapon.myIndex);
 		GameManager.instance.player.SetWeapon ();
 		SelectWeapon (curIndex);//updates who is selected and shows stars 
@@ -365,7 +365,7 @@ public class WeaponDealer : MonoBehaviour
 	/// </summary>
 	public void NextWeapon(int side)
 	{
-		curCategory.WeaponsInCategory [curIndex].MenuModel.GetComponent<WeaponItem>().WeaponModel.gameObject.SetActive (false);
+		curCategory.WeaponsInCategory [curIndex].MenuModel.WeaponModel.gameObject.SetActive (false);
 		// Setting -1 or Count makes the following add land on 0 or the last index, assuming side
 		// is 1 or -1.
 		if (curIndex+side>=curCategory.WeaponsInCategory.Count) {

@@ -17,7 +17,7 @@ public class MessageCenter : MonoBehaviour {
     /// 1.875 s.
     /// </summary>
     public void ShowFeedbackMessage(string message, float length , bool moveUp = false) {
-        GameObject freshText = Instantiate(messageGO) as GameObject;
+        GameObject freshText = Instantiate(messageGO);
         spawnedMessages.Add(freshText.transform);
         freshText.transform.SetParent(transform);
         Text freshTextTexty = freshText.GetComponent<Text>();
@@ -38,7 +38,7 @@ public class MessageCenter : MonoBehaviour {
         // Pops in from double size over one eighth of the lifetime.
         float aLittle = length / 8;
         freshText.transform.localScale = new Vector3(2.0f, 2.0f, 2.0f);
-        freshText.transform.DOScale(new Vector3(1.0f, 1.0f, 1.0f), aLittle);
+        freshText.transform.DOScale(Vector3.one, aLittle);
         freshText.GetComponent<Text>().DOColor(MessageColor, aLittle);
     }
 

@@ -17,7 +17,7 @@ public class SpawnManager : MonoBehaviour {
 	/// </summary>
 	public void SpawnEnemy (out GameObject enemy, int prefab = 0)
 	{
-		enemy = Instantiate(EnemiesPool[prefab], Vector3.zero, Quaternion.identity) as GameObject;
+		enemy = Instantiate(EnemiesPool[prefab], Vector3.zero, Quaternion.identity);
 	}
 
 	public GameObject GetCharacter (int index)

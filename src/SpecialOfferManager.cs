@@ -25,10 +25,10 @@ public class SpecialOfferManager : MonoBehaviour {
         GameObject offerPrefab = myOfferType == OfferType.ComboOffer ? ComboOfferPrefab : PopUpOfferPrefab;
         foreach (OfferContent offer in CollectedOffers)
         {
-            offer.SetRef(Instantiate(offerPrefab, OfferContainer) as GameObject);
+            offer.SetRef(Instantiate(offerPrefab, OfferContainer));
             foreach (ProductContent product in offer.CollectedProducts)
             {
-                product.SetRef(Instantiate(ProductPrefab, offer.ProductContainer) as GameObject);
+                product.SetRef(Instantiate(ProductPrefab, offer.ProductContainer));
                 product.SetData();
             }
             offer.SetData();

@@ -118,7 +118,7 @@ public class WaveSettings : MonoBehaviour {
         hasLost = false;
         itsRaining = false;
         currOneWave = null;
-        GameManager.instance.player.GetComponent<Player>().explosiveRounds = 0;
+        GameManager.instance.player.explosiveRounds = 0;
         escapedPrisoners = 0;
         currentTotalSpawns = 0;
         currentWave = 0;
@@ -253,7 +253,7 @@ public class WaveSettings : MonoBehaviour {
     public void RemovePrisoner (DailyGangmember DGM) {
         // Each removal re-checks victory, so the last removal can end the run.
         gangmemberTracker.Remove(DGM);
-        Destroy(DGM.transform.gameObject);
+        Destroy(DGM.gameObject);
         CheckVictory(); 
     }
 
