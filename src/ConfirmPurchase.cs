@@ -137,9 +137,7 @@ public class ConfirmPurchase : MonoBehaviour {
 	
 	void EnoughTokens (int token)
 	{
-		string stringAmount = MenuManager.instance.ConvertToSortedString(Amount);
-
-		AmountLabel.text = stringAmount;
+		AmountLabel.text = MenuManager.instance.ConvertToSortedString(Amount);
 		SoftIcon.SetActive(false);
 		HardIcon.SetActive(false);
 		
@@ -157,9 +155,7 @@ public class ConfirmPurchase : MonoBehaviour {
 
 	void EnoughCurrency ()
 	{
-		string stringAmount = MenuManager.instance.ConvertToSortedString(Amount);
-		
-		AmountLabel.text = stringAmount;
+		AmountLabel.text = MenuManager.instance.ConvertToSortedString(Amount);
 		SoftIcon.SetActive(withSoft);
 		HardIcon.SetActive(!withSoft);
 

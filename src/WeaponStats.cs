@@ -53,13 +53,13 @@ public class WeaponStats : MonoBehaviour {
 	public void SetWeapon (Weapon weapon)
 	{
 		if (myWeapon != null) {
-			myWeapon.MenuModel.GetComponent<WeaponItem>().WeaponModel.gameObject.SetActive (false);
+			myWeapon.MenuModel.WeaponModel.gameObject.SetActive (false);
 		}
 		myWeapon = weapon;
 		WeaponName.text = weapon.Name;
 		boughtState.SetActive (weapon.Unlocked);
 		NotBoughtState.SetActive (!weapon.Unlocked);
-		myWeapon.MenuModel.GetComponent<WeaponItem>().WeaponModel.gameObject.SetActive (true);
+		myWeapon.MenuModel.WeaponModel.gameObject.SetActive (true);
 
 		// Scope and muzzle are set after myWeapon is assigned because they index that weapon's
 		// attachment lists.
@@ -343,9 +343,8 @@ public class WeaponStats : MonoBehaviour {
 
 	public void BuyWeaponWithTokens(int amount)
 	{
-		// TokenID is passed as the price while amount is the count handed on to HandleTokens.
-		int price = myWeapon.TokenID;
-		ConfirmPurchase.instance.HandleTokens(price,amount,UnlockWeapon);
+		// The weapon's TokenID picks which faction's tokens pay the amount.
+		ConfirmPurchase.instance.HandleTokens(myWeapon.TokenID,amount,UnlockWeapon);
 		// Set after HandleTokens, so a synchronous callback would see the previous value.
 		buyingWeaponWithTokens = true;
 	}
