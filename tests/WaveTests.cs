@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Wave mode (job 8) and its power-ups (job 9). Units spawn at "Spawn A" (x -3) and "Spawn B"
+/// Wave mode and its power-ups. Units spawn at "Spawn A" (x -3) and "Spawn B"
 /// (x 3), walk to the fork and escape about 8 s later.
 /// </summary>
 public class WaveTests : SceneTest
