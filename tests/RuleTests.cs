@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Rules of the first commit's code that need no scene.
+/// Rules of the game's code that need no scene.
 /// </summary>
 public class RuleTests
 {
